@@ -1,0 +1,16 @@
+using Microsoft.Win32;
+
+using WiGigSDK110Control;
+using WiGigSDKWPFWrapper.VersionInfo;
+namespace WiGigSDKWPFWrapper
+{
+    /// <summary>
+    /// SUCCESS is 0, and every nonzero value names a failure kind.
+    /// </summary>
+    public enum SDKWPFWrapperStatus : int
+    {
+        SUCCESS = 0, 
+        FAILED, 
+        DEVICE_NOT_FOUND
+    }
+}
