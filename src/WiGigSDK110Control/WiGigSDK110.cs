@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using WiGigSDKWPFWrapper;
-using WiGigSDKWPFWrapper.VersionInfo;
+using static WiGigSDKWPFWrapper.VersionInfo;
 
 namespace WiGigSDK110Control
 {

@@ -29,6 +29,21 @@ namespace WiGigSDK110Control
         public bool WiGigDeviceVendor;
         public bool AuthenticationMethod;
     }
+    /// <summary>
+    /// A station as the SDK reports it: ssidLength counts the bytes of deviceName in use.
+    /// </summary>
+    [Serializable]
+    public struct StationBasicInfoSdk
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = WiGigSDK110.DEVICE_NAME_VALID_RANGE)]
+        public byte[] deviceName;
+        public byte ssidLength;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = WiGigSDK110.MAC_ADDRESS_LEN)]
+        public byte[] macAddress;
+        public eDeviceTypeSdk deviceType;
+        public FieldSupportedServicesSdk supportedServices;
+        public FieldMismatchedPeerSdk mismatchedPeer;
+    }
     
     [Serializable]
     public struct UserDefinedInfo

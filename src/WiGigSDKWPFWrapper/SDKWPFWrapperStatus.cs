@@ -1,7 +1,7 @@
 using Microsoft.Win32;
 
 using WiGigSDK110Control;
-using WiGigSDKWPFWrapper.VersionInfo;
+using static WiGigSDKWPFWrapper.VersionInfo;
 namespace WiGigSDKWPFWrapper
 {
     /// <summary>

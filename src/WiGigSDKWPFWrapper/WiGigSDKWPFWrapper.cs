@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using VersionInfo;
+using static WiGigSDKWPFWrapper.VersionInfo;
 using WiGigSDK110Control;
 
 namespace WiGigSDKWPFWrapper
@@ -654,11 +654,11 @@ namespace WiGigSDKWPFWrapper
         {
             UserDefinedInfoEx userDefinedInfoEx;
             userDefinedInfoEx.connectMode = isAutoConnectMode
-                ? eDeviceConnectModeSdk.SDK_AUTO_CONNECT
-                : eDeviceConnectModeSdk.SDK_MANUAL_CONNECT;
+                ? eDeviceConnectModeSdk.SDK_DEVICE_CONNECT_MODE_AUTO
+                : eDeviceConnectModeSdk.SDK_DEVICE_CONNECT_MODE_MANUAL;
             userDefinedInfoEx.autoConnectRange = isAutoConnectRangeLong
-                ? eDeviceAutoConnectRangeSdk.SDK_AUTO_CONNECT_RANGE_LONG
-                : eDeviceAutoConnectRangeSdk.SDK_AUTO_CONNECT_RANGE_SHORT;
+                ? eDeviceAutoConnectRangeSdk.SDK_DEVICE_AUTO_CONNECT_RANGE_LONG
+                : eDeviceAutoConnectRangeSdk.SDK_DEVICE_AUTO_CONNECT_RANGE_SHORT;
 
             var status = WiGigSDK110.IntelWiGigSdk_UpdateConnectionProfileEx(SDK.WrapperHandle, macAddress,
                 ref userDefinedInfoEx);
@@ -805,13 +805,13 @@ namespace WiGigSDKWPFWrapper
                 return string.Empty;
             }
             pDockVersionInfo = (sDockVersionInfoEx)retValues[1];
-            // Only DDR and CURRENT are matched explicitly. Any other ActiveFwVersion value reports
+            // Only DDR and MAIN (the current firmware) are matched explicitly. Any other ActiveFwVersion value reports
             // the factory version.
             if (pDockVersionInfo.ActiveFwVersion == eActiveFwVersion.ACTIVE_FW_VERSION_DDR)
             {
                 buffer = pDockVersionInfo.ddrFwVersion.ToString();
             }
-            else if (pDockVersionInfo.ActiveFwVersion == eActiveFwVersion.ACTIVE_FW_VERSION_CURRENT)
+            else if (pDockVersionInfo.ActiveFwVersion == eActiveFwVersion.ACTIVE_FW_VERSION_MAIN)
             {
                 buffer = pDockVersionInfo.CurrentFwVersion.ToString();
             }
