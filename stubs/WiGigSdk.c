@@ -16,6 +16,8 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <stddef.h>
+#include <sys/stat.h>
 
 /* Fixed properties of the hardware. */
 #define SDK_API_VERSION { 1, 10 }
@@ -28,6 +30,18 @@
 #define DEVICE_R_TEMPERATURE 45
 #define DEVICE_M_TEMPERATURE 52
 #define DPCD_SIZE 0x100000u
+#define DOCK_CURRENT_FW_VERSION { { 5, 2 }, 0, 117 }
+#define DOCK_FACTORY_FW_VERSION { { 5, 0 }, 0, 88 }
+#define DOCK_DDR_FW_VERSION { { 5, 2 }, 1, 120 }
+#define DOCK_NVM_VERSION { 3, 1, 5, 0 }
+#define DOCK_MAC_HW_VERSION 0x0201u
+#define DOCK_RFEM_HW_VERSION 0x0103u
+#define DOCK_R_TEMPERATURE 41
+#define DOCK_M_TEMPERATURE 48
+#define DOCK_CHANNELS { 1, 2, 3, 4 }
+#define DOCK_WPS_ALLOWED_METHODS (1u << WPS_METHOD_PBC | 1u << WPS_METHOD_PIN)
+#define DOCK_PACK_LIMIT (16u * 1024 * 1024)
+#define DOCK_PACK_CHUNK 65536
 
 /* Sizes from WiGigSDK110.cs. */
 #define MAC_ADDRESS_LEN 6
@@ -37,6 +51,9 @@
 #define MAX_NUM_OF_SW_COMPONENTS 8
 #define MAX_NUM_OF_HW_COMPONENTS 2
 #define OEM_ID_LENGTH 16
+#define WIGIG_SDK_PASSPHRASE_VALID_RANGE 32
+#define WIGIG_SDK_META_DATA_VALID_RANGE 30
+#define MAX_SUPPORTED_CHANNELS 4
 
 /* The WIGIG_STATUS codes this stand-in answers. */
 #define WIGIG_STATUS_SUCCESS 0x00000000u
@@ -48,6 +65,12 @@
 #define WIGIG_STATUS_DEVICE_NOT_FOUND (WIGIG_STATUS_OFFSET + 0x1E)
 #define WIGIG_STATUS_WRONG_STATE (WIGIG_STATUS_OFFSET + 0x2A)
 #define WIGIG_STATUS_INVALID_HANDLE (WIGIG_STATUS_OFFSET + 0x2B)
+#define WIGIG_STATUS_LOAD_FILE_FAILED (WIGIG_STATUS_OFFSET + 0x24)
+#define WIGIG_STATUS_INVALID_DOCK_MGMT_HANDLE (WIGIG_STATUS_OFFSET + 0x34)
+#define WIGIG_STATUS_INCORRECT_DOCK_MANAGEMENT_PASSWORD (WIGIG_STATUS_OFFSET + 0x35)
+#define WIGIG_STATUS_WRITE_TO_USER_READ_ONLY_FIELD_ERROR (WIGIG_STATUS_OFFSET + 0x36)
+#define WIGIG_STATUS_FW_UPGRADE_DOCK_PACK_EXEEDS_LIMIT (WIGIG_STATUS_OFFSET + 0x3D)
+#define WIGIG_STATUS_FWU_INVALID_SLOT_ID (WIGIG_STATUS_OFFSET + 0x3F)
 #define WIGIG_STATUS_DURING_POWER_UP_SEQUENCE (WIGIG_STATUS_OFFSET + 0x41)
 
 /* Enum values from WiGigSDK110ControlDecl.cs. */
@@ -77,6 +100,35 @@ enum { SDK_DEVICE_CONNECT_MODE_AUTO = 0, SDK_DEVICE_CONNECT_MODE_MANUAL, SDK_DEV
 enum { SDK_DEVICE_AUTO_CONNECT_RANGE_SHORT = 0, SDK_DEVICE_AUTO_CONNECT_RANGE_LONG, SDK_DEVICE_AUTO_CONNECT_RANGE_INVALID };
 enum { FW_UPDATE_REQUIRED_NOT_REQUIRED = 0, FW_UPDATE_REQUIRED_LEGACY_MODE };
 enum { CHANNELS_1 = 1, CHANNELS_AUTO = 5 };
+enum
+{
+    SDK_DOCK_CONFIG_CHANGE_DEVICE_NAME = 1,
+    SDK_DOCK_CONFIG_CHANGE_WPS_METHOD,
+    SDK_DOCK_CONFIG_CHANGE_CONNECTION_LIMITATION = 4,
+    SDK_DOCK_CONFIG_CHANGE_PAIRING_LIMITATION,
+    SDK_DOCK_CONFIG_CHANGE_PREFERRED_CHANNEL,
+    SDK_DOCK_CONFIG_CHANGE_USER_PASSWORD,
+    SDK_DOCK_CONFIG_CHANGE_IT_PASSWORD,
+    SDK_DOCK_CONFIG_CHANGE_DOCK_IT_METADATA = 10,
+    SDK_DOCK_CONFIG_CHANGE_RESTRICTED_DOCK = 12
+};
+enum { WPS_METHOD_PBC = 0, WPS_METHOD_PIN };
+enum { PASSWORD_TYPE_DOCK = 0, PASSWORD_TYPE_IT, PASSWORD_TYPE_NO_PASSWORD };
+enum { FW_UPGRADE_REJECTED_SIZE_EXCEEDS_LIMIT = 2, FW_UPGRADE_REJECTED_INVALID_SLOT_ID = 5, FW_UPGRADE_REJECTED_COUNT };
+enum { ACTIVE_FW_VERSION_MAIN = 0, ACTIVE_FW_VERSION_FACTORY };
+enum { FW_SLOT_ID_FACTORY = 0, FW_SLOT_ID_CURRENT, FW_SLOT_ID_COUNT };
+enum { USER_PASSWORD_SET = 0, USER_PASSWORD_NOT_SET };
+enum { DOCK_USER_FW_UPGRADE_ENABLE = 0 };
+enum
+{
+    DOCK_UPGRADE_STATUS_NOT_STARTED_FROM_LAST_POWER_UP = 0,
+    DOCK_UPGRADE_STATUS_STARTED,
+    DOCK_UPGRADE_STATUS_FILE_TRANSFER,
+    DOCK_UPGRADE_STATUS_VERIFICATION,
+    DOCK_UPGRADE_STATUS_FW_BURN = 5,
+    DOCK_UPGRADE_STATUS_RESETING_DEVICE = 9
+};
+#define DOCK_UPGRADE_STATUS_ERROR_VERIFICATION 0x80000002u
 
 /* Structs of the SDK. */
 typedef struct { int32_t WseHostService, WseDeviceService, WdeSinkService, WdeSourceService, P2pIpService; } FieldSupportedServicesSdk;
@@ -128,6 +180,22 @@ typedef struct
     char OemId[OEM_ID_LENGTH];
     char OemSkuId[OEM_ID_LENGTH];
 } WiGigVersionsSdk;
+typedef struct { uint32_t Format, Content, LanguageCode; uint8_t OemId[OEM_ID_LENGTH]; } sDmOsdVersionInfo;
+/* sDockVersionInfo is the same but for ddrFwVersion at the end. */
+typedef struct
+{
+    WiGigVersionEx CurrentFwVersion;
+    WiGigVersionEx FactoryFwVersion;
+    int32_t ActiveFwVersion;
+    OtpVersion NvmVersion;
+    uint32_t MacHwVersion, NumberOfRfems, RFEM1HwVersion, RFEM2HwVersion;
+    char OemId[OEM_ID_LENGTH];
+    char OemSkuId[OEM_ID_LENGTH];
+    uint32_t DeviceID, SubsystemID;
+    sDmOsdVersionInfo OsdVersion;
+    WiGigVersionEx ddrFwVersion;
+} sDockVersionInfoEx;
+typedef struct { int16_t R_Temperature, M_Temperature; } sDockDiagnosticsSDK;
 
 /* The callbacks of CallbackStruct, in its order. */
 enum { STATUS_CALLBACK, SCAN_RESULTS_CALLBACK, RF_CALLBACK, WPS_CALLBACK, DOCK_CONFIG_CALLBACK, LINK_CONDITION_CALLBACK, FW_UPDATE_REQUIRED_CALLBACK, OOB_CALLBACK, CALLBACK_COUNT };
@@ -136,6 +204,11 @@ typedef void (*IndStateFunc)(int32_t, int32_t);
 typedef void (*IndValueFunc)(int32_t);
 typedef void (*IndDeviceScanResultsFunc)(uint8_t, ScanPeerSdk *);
 typedef void (*IndLinkConditionChangeFunc)(uint32_t, int32_t);
+enum { DOCK_IDENTIFY_CALLBACK, DOCK_WPS_CALLBACK, DOCK_CALLBACK_COUNT };
+typedef struct { uint8_t numOfCallbacks; void *callbacks[DOCK_CALLBACK_COUNT]; } SdkDockCallbackData;
+typedef void (*DockIdentifyIndFunc)(uint8_t, const uint8_t *);
+typedef void (*DockWpsKeyRequestedFunc)(int32_t, int32_t, uint16_t);
+typedef void (*IndDockFWUpgradeStatusChanged)(uint32_t, uint32_t);
 
 /* The world: an adapter or a dock in range. */
 typedef struct
@@ -147,11 +220,36 @@ typedef struct
     uint32_t pin;
 } Peer;
 
+/* A dock setting with the flag an IT session sets to make it read-only to other sessions. */
+typedef struct { int32_t value; int32_t userReadOnly; } Setting;
+
+typedef struct
+{
+    char deviceName[DEVICE_NAME_VALID_RANGE + 1];
+    int32_t deviceNameReadOnly;
+    Setting wpsMethod, preferredChannel, alwaysManual, alwaysPair, restricted;
+    uint8_t metaData[WIGIG_SDK_META_DATA_VALID_RANGE];
+    uint32_t metaDataLength;
+} DockSettings;
+
+typedef struct { uint8_t bytes[WIGIG_SDK_PASSPHRASE_VALID_RANGE]; uint32_t length; } Password;
+
 typedef struct
 {
     Peer peer;
+    DockSettings settings;
+    Password userPassword, itPassword;
+    int32_t activeFwVersion;
+    uint32_t upgradeStatus, upgradeProgress;
     uint8_t *dpcd;
 } Dock;
+
+typedef struct Management
+{
+    struct Management *next;
+    int dock;
+    int32_t passwordType;
+} Management;
 
 typedef struct
 {
@@ -176,12 +274,20 @@ typedef struct Session
     Profile profiles[MAX_PERSISTENT_PROFILES];
     int profileCount;
     void *callbacks[CALLBACK_COUNT];
+    void *dockCallbacks[DOCK_CALLBACK_COUNT];
+    IndDockFWUpgradeStatusChanged upgradeCallback;
+    int32_t osdState;
+    Management *managements;
 } Session;
 
 static Session *sessions;
 
 #define REPORT(s, slot, type, ...) do { if ((s)->callbacks[slot]) ((type)(s)->callbacks[slot])(__VA_ARGS__); } while (0)
 #define SESSION(handle) Session *s = live(handle); if (!s) return WIGIG_STATUS_INVALID_HANDLE
+#define DOCK_SESSION(handle, management) SESSION(handle); \
+    Management *m = managed(s, management); \
+    if (!m) return WIGIG_STATUS_INVALID_DOCK_MGMT_HANDLE; \
+    Dock *d = &s->docks[m->dock]
 
 static Session *live(void *handle)
 {
@@ -189,6 +295,14 @@ static Session *live(void *handle)
     for (s = sessions; s && s != handle; s = s->next)
         ;
     return s;
+}
+
+static Management *managed(Session *s, void *handle)
+{
+    Management *m;
+    for (m = s->managements; m && m != handle; m = m->next)
+        ;
+    return m;
 }
 
 /* Reads a list of name=aa:bb:cc:dd:ee:ff[/quality[/pin]] separated by ';'. */
@@ -242,7 +356,15 @@ static StationBasicInfoSdk station_info(const char *name, const uint8_t *mac, in
 
 static StationBasicInfoSdk dock_info(Dock *d)
 {
-    return station_info(d->peer.name, d->peer.mac, SDK_DEVICE_TYPE_DOCK);
+    return station_info(d->settings.deviceName, d->peer.mac, SDK_DEVICE_TYPE_DOCK);
+}
+
+static void dock_defaults(Dock *d)
+{
+    memset(&d->settings, 0, sizeof d->settings);
+    snprintf(d->settings.deviceName, sizeof d->settings.deviceName, "%s", d->peer.name);
+    d->settings.wpsMethod.value = WPS_METHOD_PBC;
+    d->settings.preferredChannel.value = CHANNELS_AUTO;
 }
 
 static int find_dock(Session *s, const uint8_t *mac)
@@ -379,7 +501,10 @@ uint32_t IntelWiGigSdk_InitializeSdk(void **phWrapperController, void *hInfraWra
     s->station = devices[0];
     s->dockCount = read_world("WIGIG_STUB_DOCKS", docks, MAX_DISCOVERABLE_PEERS);
     for (i = 0; i < s->dockCount; i++)
+    {
         s->docks[i].peer = docks[i];
+        dock_defaults(&s->docks[i]);
+    }
     s->oobState = world_is("WIGIG_STUB_OOB", "enabled") ? SDK_OOB_STATE_ENABLED : world_is("WIGIG_STUB_OOB", "powerup") ? OOB_DURING_POWER_UP : SDK_OOB_STATE_DISABLED;
     s->fwUpdateRequired = world_is("WIGIG_STUB_FW_UPDATE", "legacy") ? FW_UPDATE_REQUIRED_LEGACY_MODE : FW_UPDATE_REQUIRED_NOT_REQUIRED;
     s->rfState = WIGIG_SDK_RF_STATE_RF_ON;
@@ -405,6 +530,12 @@ uint32_t IntelWiGigSdk_FinalizeSdk(void *hWrapperController)
     *link = s->next;
     for (i = 0; i < s->dockCount; i++)
         free(s->docks[i].dpcd);
+    while (s->managements)
+    {
+        Management *m = s->managements;
+        s->managements = m->next;
+        free(m);
+    }
     free(s);
     return WIGIG_STATUS_SUCCESS;
 }
@@ -598,10 +729,10 @@ uint32_t IntelWiGigSdk_GetCurrentConnectionInfo(void *hWrapperHandle, StationBas
         return WIGIG_STATUS_WRONG_STATE;
     d = &s->docks[s->connected];
     *pInfo = dock_info(d);
-    *pAlwaysManual = 0;
+    *pAlwaysManual = d->settings.alwaysManual.value;
     *pPeerSignalQuality = d->peer.quality;
     *pPerformanceQuality = performance(d->peer.quality);
-    *pActiveChannel = CHANNELS_1;
+    *pActiveChannel = d->settings.preferredChannel.value == CHANNELS_AUTO ? CHANNELS_1 : d->settings.preferredChannel.value;
     *pWdeConfigurationLimit = SDK_WDE_CONFIGURATION_LIMIT_NO_WDE;
     return WIGIG_STATUS_SUCCESS;
 }
@@ -640,6 +771,7 @@ uint32_t IntelWiGigSdk_GetCurrentConnectedProfile(void *hWrapperHandle, StationP
         return WIGIG_STATUS_WRONG_STATE;
     memset(pStationProfileSdkEx, 0, sizeof *pStationProfileSdkEx);
     pStationProfileSdkEx->baseInfo = dock_info(&s->docks[s->connected]);
+    pStationProfileSdkEx->isAlwaysManual = s->docks[s->connected].settings.alwaysManual.value;
     if ((p = find_profile(s, s->docks[s->connected].peer.mac)))
     {
         pStationProfileSdkEx->dynInfo = stored_profile(s, p).dynInfo;
@@ -729,11 +861,425 @@ uint32_t IntelWiGigSdk_UnSubscribeAllCallbacks(void *hWrapperHandle)
 {
     SESSION(hWrapperHandle);
     memset(s->callbacks, 0, sizeof s->callbacks);
+    memset(s->dockCallbacks, 0, sizeof s->dockCallbacks);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+/* Dock calls */
+
+static void report_dock_config(Session *s, int32_t change)
+{
+    REPORT(s, DOCK_CONFIG_CALLBACK, IndValueFunc, change);
+}
+
+static int password_is(const Password *password, const uint8_t *bytes, uint32_t length)
+{
+    return password->length == length && memcmp(password->bytes, bytes, length) == 0;
+}
+
+static uint32_t set_password(Session *s, const uint8_t *mac, int it, const uint8_t *current, uint32_t currentLength, const uint8_t *next, uint32_t nextLength)
+{
+    int dock = find_dock(s, mac);
+    Password *password;
+    if (dock < 0)
+        return WIGIG_STATUS_DEVICE_NOT_FOUND;
+    password = it ? &s->docks[dock].itPassword : &s->docks[dock].userPassword;
+    if (!password_is(password, current, currentLength))
+        return WIGIG_STATUS_INCORRECT_DOCK_MANAGEMENT_PASSWORD;
+    if (nextLength > WIGIG_SDK_PASSPHRASE_VALID_RANGE)
+        return WIGIG_STATUS_INVALID_ARG;
+    memcpy(password->bytes, next, nextLength);
+    password->length = nextLength;
+    report_dock_config(s, it ? SDK_DOCK_CONFIG_CHANGE_IT_PASSWORD : SDK_DOCK_CONFIG_CHANGE_USER_PASSWORD);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+/* An IT session stores the user-read-only flag; any other session is refused a flagged field. */
+static uint32_t may_write(Management *m, int32_t *userReadOnly, int32_t bIsUserReadOnly)
+{
+    if (m->passwordType == PASSWORD_TYPE_IT)
+        *userReadOnly = bIsUserReadOnly;
+    else if (*userReadOnly)
+        return WIGIG_STATUS_WRITE_TO_USER_READ_ONLY_FIELD_ERROR;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+static uint32_t set_setting(Session *s, Management *m, Setting *setting, int32_t bIsUserReadOnly, int32_t value, int32_t change)
+{
+    uint32_t status = may_write(m, &setting->userReadOnly, bIsUserReadOnly);
+    if (status == WIGIG_STATUS_SUCCESS)
+    {
+        setting->value = value;
+        report_dock_config(s, change);
+    }
+    return status;
+}
+
+static uint32_t get_setting(const Setting *setting, int32_t *pbIsUserReadOnly, int32_t *value)
+{
+    *pbIsUserReadOnly = setting->userReadOnly;
+    *value = setting->value;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+static void report_upgrade(Session *s, Dock *d, uint32_t status, uint32_t progress)
+{
+    d->upgradeStatus = status;
+    d->upgradeProgress = progress;
+    if (s->upgradeCallback)
+        s->upgradeCallback(status, progress);
+}
+
+uint32_t IntelWiGigSdk_InitializeDockManagementSession(void *hWrapperHandle, const uint8_t *pDockMacAddress, const uint8_t *pPassword,
+    uint8_t passwordLength, int32_t passwordType, void **phDockManagementHandle)
+{
+    int dock, allowed;
+    Dock *d;
+    Management *m;
+    SESSION(hWrapperHandle);
+    if ((dock = find_dock(s, pDockMacAddress)) < 0)
+        return WIGIG_STATUS_DEVICE_NOT_FOUND;
+    d = &s->docks[dock];
+    allowed = passwordType == PASSWORD_TYPE_DOCK ? password_is(&d->userPassword, pPassword, passwordLength)
+        : passwordType == PASSWORD_TYPE_IT ? password_is(&d->itPassword, pPassword, passwordLength)
+        : passwordType == PASSWORD_TYPE_NO_PASSWORD && d->userPassword.length == 0;
+    if (!allowed)
+        return WIGIG_STATUS_INCORRECT_DOCK_MANAGEMENT_PASSWORD;
+    if (!(m = calloc(1, sizeof *m)))
+        return WIGIG_STATUS_MEM_ALLOC_FAILED;
+    m->dock = dock;
+    m->passwordType = passwordType;
+    m->next = s->managements;
+    s->managements = m;
+    *phDockManagementHandle = m;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_FinalizeDockManagementSession(void *hWrapperHandle, void *hDockManagementHandle)
+{
+    Management **link;
+    SESSION(hWrapperHandle);
+    if (!managed(s, hDockManagementHandle))
+        return WIGIG_STATUS_INVALID_DOCK_MGMT_HANDLE;
+    for (link = &s->managements; *link != hDockManagementHandle; link = &(*link)->next)
+        ;
+    *link = (*link)->next;
+    free(hDockManagementHandle);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_SetDockUserPassword(void *hWrapperHandle, const uint8_t *pDockMacAddress, const uint8_t *pCurrentPassword,
+    uint32_t currentLength, const uint8_t *pNewPassword, uint32_t newLength)
+{
+    SESSION(hWrapperHandle);
+    return set_password(s, pDockMacAddress, 0, pCurrentPassword, currentLength, pNewPassword, newLength);
+}
+
+uint32_t IntelWiGigSdk_SetDockITPassword(void *hWrapperHandle, const uint8_t *pDockMacAddress, const uint8_t *pCurrentPassword,
+    uint32_t currentLength, const uint8_t *pNewPassword, uint32_t newLength)
+{
+    SESSION(hWrapperHandle);
+    return set_password(s, pDockMacAddress, 1, pCurrentPassword, currentLength, pNewPassword, newLength);
+}
+
+uint32_t IntelWiGigSdk_GetDockUserPasswordStatus(void *hWrapperHandle, const uint8_t *pDockMacAddress, int32_t *pUserPasswordStatus)
+{
+    int dock;
+    SESSION(hWrapperHandle);
+    if ((dock = find_dock(s, pDockMacAddress)) < 0)
+        return WIGIG_STATUS_DEVICE_NOT_FOUND;
+    *pUserPasswordStatus = s->docks[dock].userPassword.length ? USER_PASSWORD_SET : USER_PASSWORD_NOT_SET;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockDeviceName(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, char *pDeviceName, uint8_t *pLength)
+{
+    size_t length;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    if ((length = strlen(d->settings.deviceName)) >= *pLength)
+        return WIGIG_STATUS_BUFFER_TOO_SHORT;
+    memcpy(pDeviceName, d->settings.deviceName, length + 1);
+    *pLength = (uint8_t)length;
+    *pbIsUserReadOnly = d->settings.deviceNameReadOnly;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_SetDockDeviceName(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, const char *pDeviceName, uint32_t length)
+{
+    uint32_t status;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    if (length > DEVICE_NAME_VALID_RANGE)
+        return WIGIG_STATUS_INVALID_ARG;
+    if ((status = may_write(m, &d->settings.deviceNameReadOnly, bIsUserReadOnly)) != WIGIG_STATUS_SUCCESS)
+        return status;
+    snprintf(d->settings.deviceName, sizeof d->settings.deviceName, "%.*s", (int)length, pDeviceName);
+    report_dock_config(s, SDK_DOCK_CONFIG_CHANGE_DEVICE_NAME);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockWpsMethod(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, uint32_t *pWpsMethod, uint32_t *pWpsAllowedMethods)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    *pWpsAllowedMethods = DOCK_WPS_ALLOWED_METHODS;
+    return get_setting(&d->settings.wpsMethod, pbIsUserReadOnly, (int32_t *)pWpsMethod);
+}
+
+uint32_t IntelWiGigSdk_SetDockWpsMethod(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, uint32_t wpsMethod)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    if (wpsMethod >= 32 || !(DOCK_WPS_ALLOWED_METHODS & 1u << wpsMethod))
+        return WIGIG_STATUS_INVALID_ARG;
+    return set_setting(s, m, &d->settings.wpsMethod, bIsUserReadOnly, (int32_t)wpsMethod, SDK_DOCK_CONFIG_CHANGE_WPS_METHOD);
+}
+
+uint32_t IntelWiGigSdk_GetDockChannelsInfo(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, int32_t *pOtpChannels, int32_t *preferredChannel)
+{
+    const int32_t channels[MAX_SUPPORTED_CHANNELS] = DOCK_CHANNELS;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    memcpy(pOtpChannels, channels, sizeof channels);
+    return get_setting(&d->settings.preferredChannel, pbIsUserReadOnly, preferredChannel);
+}
+
+uint32_t IntelWiGigSdk_SetDockPreferredChannel(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, int32_t preferredChannel)
+{
+    const int32_t channels[MAX_SUPPORTED_CHANNELS] = DOCK_CHANNELS;
+    int i, listed = preferredChannel == CHANNELS_AUTO;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    for (i = 0; i < MAX_SUPPORTED_CHANNELS; i++)
+        listed |= channels[i] == preferredChannel;
+    if (!listed)
+        return WIGIG_STATUS_INVALID_ARG;
+    return set_setting(s, m, &d->settings.preferredChannel, bIsUserReadOnly, preferredChannel, SDK_DOCK_CONFIG_CHANGE_PREFERRED_CHANNEL);
+}
+
+uint32_t IntelWiGigSdk_GetDockConnectionLimitation(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, int32_t *pbIsAlwaysManual)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return get_setting(&d->settings.alwaysManual, pbIsUserReadOnly, pbIsAlwaysManual);
+}
+
+uint32_t IntelWiGigSdk_SetDockConnectionLimitation(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, int32_t bIsAlwaysManual)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return set_setting(s, m, &d->settings.alwaysManual, bIsUserReadOnly, bIsAlwaysManual, SDK_DOCK_CONFIG_CHANGE_CONNECTION_LIMITATION);
+}
+
+uint32_t IntelWiGigSdk_GetDockPairingLimitation(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, int32_t *pbIsAlwaysPair)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return get_setting(&d->settings.alwaysPair, pbIsUserReadOnly, pbIsAlwaysPair);
+}
+
+uint32_t IntelWiGigSdk_SetDockPairingLimitation(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, int32_t bIsAlwaysPair)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return set_setting(s, m, &d->settings.alwaysPair, bIsUserReadOnly, bIsAlwaysPair, SDK_DOCK_CONFIG_CHANGE_PAIRING_LIMITATION);
+}
+
+uint32_t IntelWiGigSdk_GetDockRestrictionInfo(void *hWrapperHandle, void *hDockManagementHandle, int32_t *bIsUserReadOnly, int32_t *bIsDockRestricted)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return get_setting(&d->settings.restricted, bIsUserReadOnly, bIsDockRestricted);
+}
+
+uint32_t IntelWiGigSdk_SetDockRestriction(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, int32_t bIsDockRestricted)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    return set_setting(s, m, &d->settings.restricted, bIsUserReadOnly, bIsDockRestricted, SDK_DOCK_CONFIG_CHANGE_RESTRICTED_DOCK);
+}
+
+uint32_t IntelWiGigSdk_SetDockITMetaData(void *hWrapperHandle, void *hDockManagementHandle, const uint8_t *pMetaData, uint32_t length)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    if (length > WIGIG_SDK_META_DATA_VALID_RANGE)
+        return WIGIG_STATUS_INVALID_ARG;
+    memcpy(d->settings.metaData, pMetaData, length);
+    d->settings.metaDataLength = length;
+    report_dock_config(s, SDK_DOCK_CONFIG_CHANGE_DOCK_IT_METADATA);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockITMetaData(void *hWrapperHandle, void *hDockManagementHandle, uint8_t *pMetaData, uint32_t *pLength)
+{
+    uint32_t capacity;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    capacity = *pLength;
+    *pLength = d->settings.metaDataLength;
+    if (capacity < d->settings.metaDataLength)
+        return WIGIG_STATUS_BUFFER_TOO_SHORT;
+    memcpy(pMetaData, d->settings.metaData, d->settings.metaDataLength);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockVersionInfoEx(void *hWrapperHandle, void *hDockManagementHandle, sDockVersionInfoEx *pDockVersionInfo)
+{
+    sDockVersionInfoEx versions = { DOCK_CURRENT_FW_VERSION, DOCK_FACTORY_FW_VERSION, ACTIVE_FW_VERSION_MAIN, DOCK_NVM_VERSION,
+        DOCK_MAC_HW_VERSION, 2, DOCK_RFEM_HW_VERSION, DOCK_RFEM_HW_VERSION, OEM_ID, OEM_SKU_ID, WIGIG_DEVICE_ID, WIGIG_SUBSYSTEM_ID,
+        { 1, 1, 0x0409, OEM_ID }, DOCK_DDR_FW_VERSION };
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    versions.ActiveFwVersion = d->activeFwVersion;
+    *pDockVersionInfo = versions;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockVersionInfo(void *hWrapperHandle, void *hDockManagementHandle, void *pDockVersionInfo)
+{
+    sDockVersionInfoEx versions;
+    uint32_t status = IntelWiGigSdk_GetDockVersionInfoEx(hWrapperHandle, hDockManagementHandle, &versions);
+    if (status == WIGIG_STATUS_SUCCESS)
+        memcpy(pDockVersionInfo, &versions, offsetof(sDockVersionInfoEx, ddrFwVersion));
+    return status;
+}
+
+uint32_t IntelWiGigSdk_GetDockDiagnostics(void *hWrapperHandle, void *hDockManagementHandle, sDockDiagnosticsSDK *pDockDiagnostics)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    (void)d;
+    pDockDiagnostics->R_Temperature = DOCK_R_TEMPERATURE;
+    pDockDiagnostics->M_Temperature = DOCK_M_TEMPERATURE;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockUserFWUpgradeEnable(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pEnableDockUserFwUpgrade)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    (void)d;
+    *pEnableDockUserFwUpgrade = DOCK_USER_FW_UPGRADE_ENABLE;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_CmdDockRestoreToDefaultSettings(void *hWrapperHandle, void *hDockManagementHandle)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    dock_defaults(d);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_CmdDockRestoreToFactoryFwVersion(void *hWrapperHandle, void *hDockManagementHandle)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    d->activeFwVersion = ACTIVE_FW_VERSION_FACTORY;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+/* Reads the file in chunks as the transfer to the dock would, reporting each step. */
+uint32_t IntelWiGigSdk_CmdStartDockFWUpgrade(void *hWrapperHandle, void *hDockManagementHandle, int32_t slotId, const char *pFileName,
+    uint32_t fileNameLength, int32_t bIsResetNeeded, int32_t *pRejectReason)
+{
+    uint8_t chunk[DOCK_PACK_CHUNK];
+    struct stat file;
+    uint64_t transferred = 0;
+    size_t got;
+    FILE *pack;
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    (void)fileNameLength;
+    *pRejectReason = FW_UPGRADE_REJECTED_COUNT;
+    if (slotId < 0 || slotId >= FW_SLOT_ID_COUNT)
+    {
+        *pRejectReason = FW_UPGRADE_REJECTED_INVALID_SLOT_ID;
+        return WIGIG_STATUS_FWU_INVALID_SLOT_ID;
+    }
+    if (!(pack = fopen(pFileName, "rb")) || fstat(fileno(pack), &file) != 0 || !S_ISREG(file.st_mode))
+    {
+        if (pack)
+            fclose(pack);
+        return WIGIG_STATUS_LOAD_FILE_FAILED;
+    }
+    if (file.st_size > DOCK_PACK_LIMIT)
+    {
+        fclose(pack);
+        *pRejectReason = FW_UPGRADE_REJECTED_SIZE_EXCEEDS_LIMIT;
+        return WIGIG_STATUS_FW_UPGRADE_DOCK_PACK_EXEEDS_LIMIT;
+    }
+    report_upgrade(s, d, DOCK_UPGRADE_STATUS_STARTED, 0);
+    while ((got = fread(chunk, 1, sizeof chunk, pack)) > 0)
+    {
+        transferred += got;
+        report_upgrade(s, d, DOCK_UPGRADE_STATUS_FILE_TRANSFER, (uint32_t)(transferred * 100 / (uint64_t)file.st_size));
+    }
+    fclose(pack);
+    report_upgrade(s, d, DOCK_UPGRADE_STATUS_VERIFICATION, d->upgradeProgress);
+    if (transferred == 0)
+    {
+        report_upgrade(s, d, DOCK_UPGRADE_STATUS_ERROR_VERIFICATION, 0);
+        return WIGIG_STATUS_SUCCESS;
+    }
+    report_upgrade(s, d, DOCK_UPGRADE_STATUS_FW_BURN, d->upgradeProgress);
+    if (bIsResetNeeded)
+    {
+        report_upgrade(s, d, DOCK_UPGRADE_STATUS_RESETING_DEVICE, d->upgradeProgress);
+        if (slotId == FW_SLOT_ID_CURRENT)
+            d->activeFwVersion = ACTIVE_FW_VERSION_MAIN;
+    }
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetDockFWUpgradeStatus(void *hWrapperHandle, void *hDockManagementHandle, uint32_t *pDockUpgradeStatus)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    *pDockUpgradeStatus = d->upgradeStatus;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_GetResultOfLastDockFWUpgrade(void *hWrapperHandle, void *hDockManagementHandle, uint32_t *pDockUpgradeStatus, uint32_t *pProgress)
+{
+    DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
+    *pDockUpgradeStatus = d->upgradeStatus;
+    *pProgress = d->upgradeProgress;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_SubscribeDockFWUpgradeStatus(void *hWrapperHandle, IndDockFWUpgradeStatusChanged pCallback)
+{
+    SESSION(hWrapperHandle);
+    s->upgradeCallback = pCallback;
     return WIGIG_STATUS_SUCCESS;
 }
 
 uint32_t IntelWiGigSdk_UnSubscribeDockFWUpgradeStatus(void *hWrapperHandle)
 {
     SESSION(hWrapperHandle);
+    s->upgradeCallback = NULL;
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigSdk_SubscribeDockCallbacks(void *hWrapperHandle, SdkDockCallbackData *dockCallbacks)
+{
+    int i;
+    SESSION(hWrapperHandle);
+    for (i = 0; i < dockCallbacks->numOfCallbacks && i < DOCK_CALLBACK_COUNT; i++)
+        if (dockCallbacks->callbacks[i])
+            s->dockCallbacks[i] = dockCallbacks->callbacks[i];
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigDock_ShortPress(void *hWrapperHandle)
+{
+    const char *name;
+    SESSION(hWrapperHandle);
+    if (s->connected < 0)
+        return WIGIG_STATUS_WRONG_STATE;
+    name = s->docks[s->connected].settings.deviceName;
+    if (s->dockCallbacks[DOCK_IDENTIFY_CALLBACK])
+        ((DockIdentifyIndFunc)s->dockCallbacks[DOCK_IDENTIFY_CALLBACK])((uint8_t)strlen(name), (const uint8_t *)name);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigDock_LongPress(void *hWrapperHandle)
+{
+    SESSION(hWrapperHandle);
+    if (s->connected < 0)
+        return WIGIG_STATUS_WRONG_STATE;
+    if (s->dockCallbacks[DOCK_WPS_CALLBACK])
+        ((DockWpsKeyRequestedFunc)s->dockCallbacks[DOCK_WPS_CALLBACK])(SDK_WPS_ACTION_PBC, SDK_WPS_STATUS_PENDING, 0);
+    return WIGIG_STATUS_SUCCESS;
+}
+
+uint32_t IntelWiGigDock_OsdState(void *hWrapperHandle, int32_t isNewStateOn)
+{
+    SESSION(hWrapperHandle);
+    if (s->connected < 0)
+        return WIGIG_STATUS_WRONG_STATE;
+    s->osdState = isNewStateOn;
     return WIGIG_STATUS_SUCCESS;
 }

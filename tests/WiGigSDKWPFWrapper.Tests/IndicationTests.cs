@@ -31,6 +31,10 @@ namespace WiGigSDKWPFWrapper.Tests
                 Assert.Contains("PeerSignalQuality", world.Changed);
                 Assert.Contains("PerformanceQuality", world.Changed);
 
+                Assert.True(wrapper.SetDockUserPassword(World.DeskDock, "", "desk-secret"));
+                Assert.Equal(eDockConfigChangeSdk.SDK_DOCK_CONFIG_CHANGE_USER_PASSWORD, wrapper.DockConfigChangeSdk);
+                Assert.Contains("DockConfigChangeSdk", world.Changed);
+
                 Assert.True(wrapper.DisableIndications());
                 world.Told.Clear();
                 Assert.True(wrapper.ControlRfState(eSdkRfStateSdk.WIGIG_SDK_RF_STATE_RF_OFF, eSdkRfCmdSourceSdk.SDK_RF_SOURCE_SW));

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using WiGigSDK110Control;
@@ -55,6 +55,14 @@ namespace WiGigSDKWPFWrapper.Tests
                 unsetenv(name);
             else
                 setenv(name, value, 1);
+        }
+
+        /// <summary>
+        /// The SDK handle the wrapper holds, for the raw calls that it has no method for.
+        /// </summary>
+        public IntPtr Handle
+        {
+            get { return ((WiGigSDK110)typeof(WiGigSDKWPFWrapper).GetField("SDK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Wrapper)).WrapperHandle; }
         }
 
         public static string Name(StationBasicInfoSdk station)
