@@ -805,7 +805,7 @@ namespace WiGigSDKWPFWrapper
                 return string.Empty;
             }
             pDockVersionInfo = (sDockVersionInfoEx)retValues[1];
-            // Only DDR and MAIN (the current firmware) are matched explicitly. Any other ActiveFwVersion value reports
+            // Only DDR and MAIN are matched explicitly. Any other ActiveFwVersion value reports
             // the factory version.
             if (pDockVersionInfo.ActiveFwVersion == eActiveFwVersion.ACTIVE_FW_VERSION_DDR)
             {
