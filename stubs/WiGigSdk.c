@@ -867,6 +867,8 @@ uint32_t IntelWiGigSdk_UnSubscribeAllCallbacks(void *hWrapperHandle)
 
 /* Dock calls */
 
+static const int32_t dockChannels[MAX_SUPPORTED_CHANNELS] = DOCK_CHANNELS;
+
 static void report_dock_config(Session *s, int32_t change)
 {
     REPORT(s, DOCK_CONFIG_CALLBACK, IndValueFunc, change);
@@ -959,10 +961,10 @@ uint32_t IntelWiGigSdk_FinalizeDockManagementSession(void *hWrapperHandle, void 
 {
     Management **link;
     SESSION(hWrapperHandle);
-    if (!managed(s, hDockManagementHandle))
-        return WIGIG_STATUS_INVALID_DOCK_MGMT_HANDLE;
-    for (link = &s->managements; *link != hDockManagementHandle; link = &(*link)->next)
+    for (link = &s->managements; *link && *link != hDockManagementHandle; link = &(*link)->next)
         ;
+    if (!*link)
+        return WIGIG_STATUS_INVALID_DOCK_MGMT_HANDLE;
     *link = (*link)->next;
     free(hDockManagementHandle);
     return WIGIG_STATUS_SUCCESS;
@@ -1034,19 +1036,17 @@ uint32_t IntelWiGigSdk_SetDockWpsMethod(void *hWrapperHandle, void *hDockManagem
 
 uint32_t IntelWiGigSdk_GetDockChannelsInfo(void *hWrapperHandle, void *hDockManagementHandle, int32_t *pbIsUserReadOnly, int32_t *pOtpChannels, int32_t *preferredChannel)
 {
-    const int32_t channels[MAX_SUPPORTED_CHANNELS] = DOCK_CHANNELS;
     DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
-    memcpy(pOtpChannels, channels, sizeof channels);
+    memcpy(pOtpChannels, dockChannels, sizeof dockChannels);
     return get_setting(&d->settings.preferredChannel, pbIsUserReadOnly, preferredChannel);
 }
 
 uint32_t IntelWiGigSdk_SetDockPreferredChannel(void *hWrapperHandle, void *hDockManagementHandle, int32_t bIsUserReadOnly, int32_t preferredChannel)
 {
-    const int32_t channels[MAX_SUPPORTED_CHANNELS] = DOCK_CHANNELS;
     int i, listed = preferredChannel == CHANNELS_AUTO;
     DOCK_SESSION(hWrapperHandle, hDockManagementHandle);
     for (i = 0; i < MAX_SUPPORTED_CHANNELS; i++)
-        listed |= channels[i] == preferredChannel;
+        listed |= dockChannels[i] == preferredChannel;
     if (!listed)
         return WIGIG_STATUS_INVALID_ARG;
     return set_setting(s, m, &d->settings.preferredChannel, bIsUserReadOnly, preferredChannel, SDK_DOCK_CONFIG_CHANGE_PREFERRED_CHANNEL);
