@@ -1315,8 +1315,8 @@ namespace WiGigSDKWPFWrapper
 
         /// <summary>
         /// This runs on whatever thread the driver uses for indications. DockConfigProperties acts
-        /// as a list of pending changes: each notification removes one matching entry. Once the
-        /// list is empty, DockSettingsAutoResetEvent is signalled.
+        /// as a list of pending changes: each notification removes one matching entry. When the
+        /// last entry is removed, DockSettingsAutoResetEvent is signalled.
         /// </summary>
         private void DockConfigInd(eDockConfigChangeSdk dockConfigChangeSdk)
         {
@@ -1329,14 +1329,14 @@ namespace WiGigSDKWPFWrapper
                 if (DockConfigProperties.Contains(dockConfigChangeSdk))
                 {
                     DockConfigProperties.Remove(dockConfigChangeSdk);
-                }
 
-                // If the list is already empty, any further notification signals the event again.
-                // An AutoResetEvent releases one waiter and then resets, so a stray signal is
-                // consumed by the next Wait.
-                if (DockConfigProperties.Count == 0)
-                {
-                    DockSettingsAutoResetEvent.Set();
+                    // Only the notification that removes the last listed change signals the event,
+                    // so one that arrives while the list is already empty cannot release the next
+                    // Wait before its own changes are reported.
+                    if (DockConfigProperties.Count == 0)
+                    {
+                        DockSettingsAutoResetEvent.Set();
+                    }
                 }
             }
 

@@ -130,6 +130,8 @@ namespace WiGigSDKWPFWrapper.Tests
                 Assert.False(wrapper.DockSettingsAutoResetEvent.WaitOne(0));
                 Assert.True(wrapper.SetDockConnectionLimitation(it, true, true));
                 Assert.True(wrapper.DockSettingsAutoResetEvent.WaitOne(0));
+                Assert.True(wrapper.SetDockPairingLimitation(it, false, true));
+                Assert.False(wrapper.DockSettingsAutoResetEvent.WaitOne(0));
 
                 Assert.False(wrapper.SetDockDeviceName(user, false, "Mine"));
                 world.AssertLast(SDKWPFWrapperStatus.FAILED, WIGIG_STATUS.WIGIG_STATUS_WRITE_TO_USER_READ_ONLY_FIELD_ERROR, "Error setting dock device name.");
