@@ -1,7 +1,3 @@
-using Microsoft.Win32;
-
-using WiGigSDK110Control;
-using static WiGigSDKWPFWrapper.VersionInfo;
 namespace WiGigSDKWPFWrapper
 {
     /// <summary>
