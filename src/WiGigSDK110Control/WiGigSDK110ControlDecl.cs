@@ -121,9 +121,9 @@ namespace WiGigSDK110Control
         /// ByValTStr embeds a fixed 16-character buffer inline. The last slot holds the terminator,
         /// so at most 15 characters survive and longer strings are cut.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_ID_LENGTH)]
         public string OemId; 
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_SKU_ID_LENGTH)]
         public string OemSkuId; 
         public UInt32 DeviceID; 
         public UInt32 SubsystemID;
@@ -144,9 +144,9 @@ namespace WiGigSDK110Control
         public UInt32	 numberOfRfems;
         public UInt32	 RFEM1HwVersion;
         public UInt32	 RFEM2HwVersion;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_ID_LENGTH)]
         public string OemId;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_SKU_ID_LENGTH)]
         public string OemSkuId;
         public UInt32 deviceID;
         public UInt32 subsystemID;
@@ -184,7 +184,7 @@ namespace WiGigSDK110Control
         /// This is embedded inline as exactly 16 bytes; a managed array of any other length does
         /// not fit this fixed layout when marshalled.
         /// </summary>
-        [MarshalAsAttribute(UnmanagedType.ByValArray, SizeConst = 16)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = WiGigSDK110.OEM_ID_LENGTH)]
         public Byte[] OemId;
     };
 

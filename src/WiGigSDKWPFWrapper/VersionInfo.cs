@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using WiGigSDK110Control;
 
 namespace WiGigSDKWPFWrapper
 {
@@ -138,13 +139,13 @@ namespace WiGigSDKWPFWrapper
       /// The arrays are embedded inline with fixed counts of 2 hardware and 8 software records;
       /// changing a count changes the size and offsets of OemId and OemSkuId.
       /// </summary>
-      [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2, ArraySubType = UnmanagedType.Struct)]
+      [MarshalAs(UnmanagedType.ByValArray, SizeConst = WiGigSDK110.MAX_NUM_OF_HW_COMPONENTS, ArraySubType = UnmanagedType.Struct)]
       public WiGigHwComponent[] hwComponents;
-      [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8, ArraySubType = UnmanagedType.Struct)]
+      [MarshalAs(UnmanagedType.ByValArray, SizeConst = WiGigSDK110.MAX_NUM_OF_SW_COMPONENTS, ArraySubType = UnmanagedType.Struct)]
       public WiGigSwComponent[] swComponents;
-      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_ID_LENGTH)]
       public string OemId;
-      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = WiGigSDK110.OEM_SKU_ID_LENGTH)]
       public string OemSkuId;
     }
   }

@@ -435,7 +435,7 @@ namespace WiGigSDKWPFWrapper
             // The buffer is 16 entries and the size is passed by ref: in, it is the capacity; out,
             // it is the count written. If native reports 5, only the first 5 slots are copied.
             // Failure returns an empty array, never null.
-            var scanListSize = 16;
+            var scanListSize = WiGigSDK110.MAX_DISCOVERABLE_PEERS;
             var f_getScanResults = new ScanPeerSdk[scanListSize];
             var wigigStatus = WiGigSDK110.IntelWiGigSdk_GetScanResults(SDK.WrapperHandle, f_getScanResults, ref scanListSize);
 
@@ -604,8 +604,8 @@ namespace WiGigSDKWPFWrapper
         {
             // Same in/out size protocol as GetScanResults, with a capacity of 32. A reported count
             // of 0 yields an empty array.
-            var profilesArr = new StationProfileSdk[32];
-            var profilesArrSize = 32;
+            var profilesArr = new StationProfileSdk[WiGigSDK110.MAX_PERSISTENT_PROFILES];
+            var profilesArrSize = WiGigSDK110.MAX_PERSISTENT_PROFILES;
             var status = WiGigSDK110.IntelWiGigSdk_GetStoredProfiles(SDK.WrapperHandle, profilesArr, ref profilesArrSize);
 
             if (status != WIGIG_STATUS.WIGIG_STATUS_SUCCESS)
@@ -998,7 +998,7 @@ namespace WiGigSDKWPFWrapper
         {
             // Four slots are preallocated for native to fill. On failure, the array is still
             // returned with whatever it holds.
-            pOtpChannels = new eChannels[4];
+            pOtpChannels = new eChannels[WiGigSDK110.MAX_SUPPORTED_CHANNELS];
             var status = WiGigSDK110.IntelWiGigSdk_GetDockChannelsInfo(SDK.WrapperHandle, hDockManagementHandle, out pbIsUserReadOnly, pOtpChannels, out preferredChannel);
 
             if (status != WIGIG_STATUS.WIGIG_STATUS_SUCCESS)
