@@ -436,8 +436,8 @@ namespace WiGigSDKWPFWrapper
             // it is the count written. If native reports 5, only the first 5 slots are copied.
             // Failure returns an empty array, never null.
             var scanListSize = WiGigSDK110.MAX_DISCOVERABLE_PEERS;
-            var f_getScanResults = new ScanPeerSdk[scanListSize];
-            var wigigStatus = WiGigSDK110.IntelWiGigSdk_GetScanResults(SDK.WrapperHandle, f_getScanResults, ref scanListSize);
+            var scanArr = new ScanPeerSdk[scanListSize];
+            var wigigStatus = WiGigSDK110.IntelWiGigSdk_GetScanResults(SDK.WrapperHandle, scanArr, ref scanListSize);
 
             if (wigigStatus != WIGIG_STATUS.WIGIG_STATUS_SUCCESS)
             {
@@ -446,7 +446,7 @@ namespace WiGigSDKWPFWrapper
             }
 
             var scanList = new ScanPeerSdk[scanListSize];
-            Array.Copy(f_getScanResults, scanList, scanListSize);
+            Array.Copy(scanArr, scanList, scanListSize);
 
             SetLastError(SDKWPFWrapperStatus.SUCCESS, "Scan results read successfully. Count=" + scanListSize, wigigStatus);
 
