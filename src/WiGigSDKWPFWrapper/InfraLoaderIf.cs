@@ -37,8 +37,7 @@ namespace WiGigSDKWPFWrapper
 
         var initializeRes = _initializeSdk(out _wrapperHandle, existingHandle);
 
-        // The existing handle is stored even when initialization failed, so Target-style state may
-        // not match the returned status.
+        // The existing handle is stored even when initialization failed.
         _infraHandle = existingHandle;
 
         return initializeRes;
