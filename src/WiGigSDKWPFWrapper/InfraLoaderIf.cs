@@ -42,7 +42,7 @@ namespace WiGigSDKWPFWrapper
 
         return initializeRes;
       }
-      catch (Exception ex)
+      catch (Exception)
       {
         return WIGIG_STATUS.WIGIG_STATUS_FAILURE;
       }
@@ -89,7 +89,7 @@ namespace WiGigSDKWPFWrapper
       {
         result = _getDevicesList(bufferByteArray, ref byteswritten);
       }
-      catch (Exception ex)
+      catch (Exception)
       { }
 
       // Any failure, including a missing entry point or a thrown exception, yields an empty list
@@ -120,7 +120,7 @@ namespace WiGigSDKWPFWrapper
         // is never retried on the same handle.
         result = _finalizeSdk(_wrapperHandle);
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
       _wrapperHandle = IntPtr.Zero;
